@@ -138,8 +138,7 @@ public static class AdCentral
         private void SetBaseEventData(string placementId, bool rewarded) {
             eventData.Clear ();
             eventData.Add ("rewarded", rewarded);
-            // Network is read from the rewarded video source even for interstitials.
-            eventData.Add ("network", AdMobAdNetwork.RewardedVideoSource().ToString());
+            eventData.Add ("network", (rewarded ? AdMobAdNetwork.RewardedVideoSource() : AdMobAdNetwork.InterstitialAdSource()).ToString());
             eventData.Add ("placement_id", placementId);
             eventData.Add ("ad_this_session", ad_this_session);
             eventData.Add ("App Version", Application.version);

@@ -434,7 +434,7 @@ public class ResultScreenController : MonoBehaviour, IPopup {
         
         var currentGold = BlockCurrency.Balance;
         
-        BlockCurrency.Add(currentGold + points);
+        BlockCurrency.Add(points);
         
         // Counts the cube display up from the old balance; UItarget 1 formats the value as "x N".
         UpdateScore(currentGold + points, 1f, () => ItsDone(), currentGold, 1);

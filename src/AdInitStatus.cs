@@ -1,0 +1,6 @@
+public enum AdInitStatus {
+    Uninitialized,
+    NoAdsOnThisPlatform,
+    NoAppKeyProvided,
+    Initialized
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A screen that the back key closes.
+/// </summary>
+public interface IPopup
+{
+    void RemovePopup();
+}
