@@ -14,16 +14,10 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
 
-        public bool CompareTag(string value) { return go.tag == value; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
+        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, options); }
     }
 
     public class Behaviour : Component
@@ -40,8 +34,6 @@ namespace UnityEngine
                 EngineHost.RefreshComponent(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return live; } }
     }
 
     public sealed class Coroutine
@@ -58,20 +50,8 @@ namespace UnityEngine
             return EngineHost.StartRoutine(this, (IEnumerator)EngineHost.Invoke(this, methodName), methodName);
         }
 
-        public void StopCoroutine(string methodName) { EngineHost.StopRoutines(this, methodName); }
-
-        public void StopCoroutine(Coroutine routine) { EngineHost.StopRoutines(this, routine); }
-
-        public void StopAllCoroutines() { EngineHost.StopRoutines(this, null); }
+        public void StopAllCoroutines() { EngineHost.StopRoutines(this); }
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
-
-        public void CancelInvoke() { EngineHost.CancelInvokes(this, null); }
-
-        public void CancelInvoke(string methodName) { EngineHost.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

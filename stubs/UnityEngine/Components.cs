@@ -34,13 +34,8 @@ namespace UnityEngine
         public bool isInitialized { get { return gameObject.activeInHierarchy; } }
 
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters[name] = false; }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
     }
 
     public class AudioClip : Object
@@ -55,20 +50,15 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         float playingUntil = -1f;
 
         // Audio plays in real time, whatever the time scale.
         public bool isPlaying { get { return Time.realtimeSinceStartup < playingUntil; } }
 
-        public void Play() { if (clip) playingUntil = Time.realtimeSinceStartup + clip.length; }
-
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
         {
             if (oneShot) playingUntil = Math.Max(playingUntil, Time.realtimeSinceStartup + oneShot.length);
         }
-
-        public void Stop() { playingUntil = -1f; }
     }
 
     // The engine's legacy particle emitter: Emit() adds particles, emit turns continuous emission on.

@@ -61,7 +61,7 @@ namespace UnityEngine
             activeScene = -1;
             inFrame = false;
             Time.now = Time.real = 0;
-            Time.delta = Time.unscaledDelta = 0f;
+            Time.delta = 0f;
             Time.frames = 0;
             Time.timeScale = 1f;
             PlayerPrefs.DeleteAll();
@@ -104,7 +104,6 @@ namespace UnityEngine
             inFrame = true;
             Time.frames++;
             Time.real += deltaTime;
-            Time.unscaledDelta = deltaTime;
             Time.delta = deltaTime * Time.timeScale;
             Time.now += Time.delta;
             Input.down.Clear();
@@ -362,24 +361,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, object which)
+        internal static void StopRoutines(MonoBehaviour owner)
         {
-            routines.RemoveAll(r => r.owner == owner && (which == null || Equals(which, r.methodName) || which == r.handle));
+            routines.RemoveAll(r => r.owner == owner);
         }
 
         internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
         {
             invocations.Add(new Invocation { owner = owner, methodName = methodName, due = Time.now + time });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string methodName)
-        {
-            invocations.RemoveAll(i => i.owner == owner && (methodName == null || i.methodName == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return invocations.Any(i => i.owner == owner && i.methodName == methodName);
         }
 
         // ---- messages ----

@@ -43,8 +43,6 @@ namespace UnityEngine
             EngineHost.RefreshActivation(this);
         }
 
-        public bool CompareTag(string value) { return tag == value; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -101,19 +99,13 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
             if (activeInHierarchy)
                 foreach (Component c in components.ToArray())
                     if (c is MonoBehaviour mb && !c.destroyed)
-                        received |= value == null ? EngineHost.Call(mb, methodName) : EngineHost.Call(mb, methodName, value);
+                        received |= EngineHost.Call(mb, methodName);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }

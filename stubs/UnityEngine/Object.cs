@@ -45,44 +45,17 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.keptOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in EngineHost.Objects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T t) return t;
-            return null;
-        }
-
-        public static Object Instantiate(Object original) { return Clone(original, null); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Clone(original, root => { root.position = position; root.rotation = rotation; });
-        }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Clone(original, root => root.SetParent(parent, false));
+            return (T)Clone(original, root => { root.position = position; root.rotation = rotation; });
         }
 
         // Clones a GameObject (or a component's GameObject) with its components and children: serialized
         // fields (public or [SerializeField]) are copied, references inside the copied hierarchy point to the copy.
         static Object Clone(Object original, Action<Transform> place)
         {
-            if (original is ScriptableObject)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.id = ++nextId;
-                return copy;
-            }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject root = CloneTree(source, map);
@@ -137,7 +110,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             // Engine components copy all their settings; scripts copy what the engine serializes.
             return (f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine") || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
         }

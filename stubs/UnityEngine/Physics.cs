@@ -2,14 +2,10 @@
 // that keep their settings and take forces as velocity changes, and line casts.
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         internal virtual bool GetBounds(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
     }
@@ -43,26 +39,19 @@ namespace UnityEngine
         public bool isKinematic;
         public Vector3 velocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        // A force acts over one physics step; the body itself is not moved.
+        public void AddForceAtPosition(Vector3 force, Vector3 position)
         {
-            if (isKinematic) return;
-            if (mode == ForceMode.Force) velocity += force / mass * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Acceleration) velocity += force * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Impulse) velocity += force / mass;
-            else velocity += force;
+            if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime;
         }
-
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public Vector3 normal;
-        public float distance;
         public Collider collider;
-        public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
-        public Transform transform { get { return collider ? collider.transform : null; } }
+        public Rigidbody rigidbody { get { return collider ? collider.gameObject.GetComponentInParent<Rigidbody>() : null; } }
     }
 
     public static class Physics
@@ -97,15 +86,9 @@ namespace UnityEngine
                 best = tEnter;
                 Vector3 normal = Vector3.zero;
                 normal[axis] = direction[axis] > 0 ? -1f : 1f;
-                hitInfo = new RaycastHit { point = start + direction * tEnter, normal = normal, distance = direction.magnitude * tEnter, collider = c };
+                hitInfo = new RaycastHit { point = start + direction * tEnter, normal = normal, collider = c };
             }
             return hitInfo.collider != null;
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end)
-        {
-            RaycastHit hit;
-            return Linecast(start, end, out hit);
         }
 
         internal static bool Overlaps(Collider a, Collider b)

@@ -9,14 +9,11 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() { return buildIndex >= 0; }
     }
 
     public static class SceneManager
     {
         public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static int sceneCountInBuildSettings { get { return EngineHost.sceneNames.Count; } }
 
         public static Scene GetActiveScene() { return EngineHost.SceneAt(EngineHost.activeScene); }
 
@@ -64,7 +61,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
         internal int requestFrame = Time.frameCount;
     }
 }

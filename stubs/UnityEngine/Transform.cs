@@ -27,9 +27,7 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
@@ -48,20 +46,6 @@ namespace UnityEngine
         {
             if (parentTransform != null) parentTransform.children.Remove(this);
             parentTransform = null;
-        }
-
-        public Transform Find(string childName)
-        {
-            Transform current = this;
-            foreach (string part in childName.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.children)
-                    if (child.name == part) { next = child; break; }
-                if (next == null) return null;
-                current = next;
-            }
-            return current;
         }
 
         public Vector3 lossyScale
@@ -86,16 +70,6 @@ namespace UnityEngine
             get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
         }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 
@@ -123,7 +97,5 @@ namespace UnityEngine
             Vector3 direction = worldPosition - position;
             if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction);
         }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
     }
 }
