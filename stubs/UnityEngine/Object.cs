@@ -130,6 +130,16 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            Type type = value == null ? null : value.GetType();
+            if (type != null && type.IsDefined(typeof(SerializableAttribute), false) && !type.IsPrimitive && !type.IsEnum
+                && !(value is Object) && !type.FullName.StartsWith("System"))
+            {
+                // A serializable struct or class is copied too, its references pointed at the copy.
+                object copy = type.IsValueType ? value : Activator.CreateInstance(type, true);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    f.SetValue(copy, Remap(f.GetValue(value), map));
+                return copy;
+            }
             return value;
         }
     }
