@@ -36,19 +36,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine
-    {
-        internal bool done;
-    }
-
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine, null); }
+        public void StartCoroutine(IEnumerator routine) { EngineHost.StartRoutine(this, routine); }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return EngineHost.StartRoutine(this, (IEnumerator)EngineHost.Invoke(this, methodName), methodName);
-        }
+        public void StartCoroutine(string methodName) { EngineHost.StartRoutine(this, (IEnumerator)EngineHost.Invoke(this, methodName)); }
 
         public void StopAllCoroutines() { EngineHost.StopRoutines(this); }
 

@@ -15,12 +15,9 @@ namespace UnityEngine
         class Routine
         {
             public MonoBehaviour owner;
-            public string methodName;
-            public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            public object wait;
+            public IEnumerator routine;
             public int waitFrame;
             public double waitUntil;
-            public readonly Coroutine handle = new Coroutine();
         }
 
         class Invocation
@@ -141,7 +138,6 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            go.sceneIndex = activeScene;
             objects.Add(go);
         }
 
@@ -254,7 +250,7 @@ namespace UnityEngine
                 {
                     if (!mb.live || mb.started) continue;
                     mb.started = true;
-                    if (Invoke(mb, "Start") is IEnumerator routine) StartRoutine(mb, routine, null);
+                    if (Invoke(mb, "Start") is IEnumerator routine) StartRoutine(mb, routine);
                 }
             }
         }
@@ -294,17 +290,9 @@ namespace UnityEngine
         {
             foreach (Routine r in routines.ToArray())
             {
-                if (!routines.Contains(r) || !Due(r)) continue;
-                Step(r);
+                // A routine waits a frame, or for its WaitForSeconds in scaled time.
+                if (routines.Contains(r) && Time.frames > r.waitFrame && Time.now >= r.waitUntil) Step(r);
             }
-        }
-
-        static bool Due(Routine r)
-        {
-            if (r.wait is WaitForSeconds w) return Time.now >= r.waitUntil;
-            if (r.wait is Coroutine c) return c.done;
-            if (r.wait is AsyncOperation op) return op.isDone;
-            return Time.frames > r.waitFrame;
         }
 
         static void RunInvokes()
@@ -318,47 +306,31 @@ namespace UnityEngine
 
         // ---- coroutines and Invoke ----
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static void StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null) return null;
+            if (routine == null) return;
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                return null;
+                return;
             }
-            var r = new Routine { owner = owner, methodName = methodName };
-            r.stack.Push(routine);
+            var r = new Routine { owner = owner, routine = routine };
             routines.Add(r);
             Step(r);
-            return r.handle;
         }
 
         static void Step(Routine r)
         {
-            while (true)
+            bool moved;
+            try { moved = r.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); moved = false; }
+            if (!moved)
             {
-                IEnumerator top = r.stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); moved = false; r.stack.Clear(); }
-                if (!moved)
-                {
-                    if (r.stack.Count > 0) r.stack.Pop();
-                    if (r.stack.Count > 0) continue;
-                    r.handle.done = true;
-                    routines.Remove(r);
-                    return;
-                }
-                if (top.Current is IEnumerator nested)
-                {
-                    r.stack.Push(nested);
-                    continue;
-                }
-                r.wait = top.Current;
-                r.waitFrame = Time.frames;
-                if (r.wait is WaitForSeconds w) r.waitUntil = Time.now + w.seconds;
+                routines.Remove(r);
                 return;
             }
+            r.waitFrame = Time.frames;
+            r.waitUntil = r.routine.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
         }
 
         internal static void StopRoutines(MonoBehaviour owner)
@@ -400,11 +372,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

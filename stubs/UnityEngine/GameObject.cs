@@ -12,7 +12,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal bool keptOnLoad;
-        internal int sceneIndex;
 
         public string tag = "Untagged";
         public int layer;
