@@ -72,4 +72,10 @@ public abstract class BaseEnemyWeapon : MonoBehaviour {
 		if(!enemy && transform.parent)
 			enemy = transform.parent.GetComponent<Enemy>();
 	}
+
+	// LateUpdate turns the flash off, and a switched-off weapon has none, so it hides the flash.
+	protected void OnDisable() {
+		if(muzzleFlash)
+			muzzleFlash.enabled = false;
+	}
 }

@@ -64,7 +64,7 @@ public class EnemyWeapon : BaseEnemyWeapon {
 		// During cool-down this call only clears shooting once fireRate has passed. The shot comes
 		// on a later call.
 		if(shooting) {
-			shooting = fireTimer < fireRate;
+			shooting = Time.time - fireCoolDown < fireRate;
 			return;
 		}	
 

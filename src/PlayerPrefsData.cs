@@ -3,5 +3,5 @@
 /// </summary>
 public static class PlayerPrefsData
 {
-    public const string CubesPickup = "CubesPickup";
+    public const string CubesPickup = "Currency";
 }

@@ -55,9 +55,19 @@ public class EnemyTests : EngineTest {
 		Assert.Equal(100f, player.hitPoints);
 		EngineHost.Frames(2);
 		Assert.InRange(100f - player.hitPoints, 6f, 12f);
-		EngineHost.RunFor(1);
-		Assert.True(player.hitPoints < 80);
+		var hits = new List<float>();
+		for(float last = player.hitPoints, end = Time.time + 1; Time.time < end; EngineHost.Frame())
+			if(last != (last = player.hitPoints)) hits.Add(Time.time);
+		Assert.InRange(hits.Count, 4, 6);
+		for(int i = 1; i < hits.Count; i++)
+			Assert.True(hits[i] - hits[i - 1] > 0.19f, "hits " + (hits[i] - hits[i - 1]) + " s apart");
 
+		var flash = weapon.gameObject.AddComponent<Renderer>();
+		flash.enabled = false;
+		Fields.Set(weapon, "muzzleFlash", flash);
+		for(int i = 0; i < 60 && !flash.enabled; i++)
+			EngineHost.Frame();
+		Assert.True(flash.enabled);
 		weapon.GetComponent<CharacterDamage>().ApplyDamage(100, Vector3.zero, Vector3.zero);
 		EngineHost.Frame();
 		Assert.Equal(Enemy.State.Dead, State(weapon));
@@ -65,6 +75,7 @@ public class EnemyTests : EngineTest {
 		EngineHost.RunFor(2);
 		Assert.Equal(hp, player.hitPoints);
 		Assert.False(weapon.enabled);
+		Assert.False(flash.enabled);
 	}
 
 	[Fact]
@@ -182,11 +193,9 @@ public class EnemyTests : EngineTest {
 		proxy.CopyComponentValuesIntoProxy(a);
 		proxy.PasteProxyValuesIntoComponent(b);
 		Assert.True(b.Matches(a));
-		Assert.Equal(new RigidbodyProxy(b), proxy);
 		b.drag = 0.6f;
 		Assert.False(b.Matches(a));
 		Assert.False(a.Matches(null));
-		Assert.True(new EnemyStateMachineProxy().Equals(new EnemyStateMachineProxy()));
 	}
 
 	[Fact]

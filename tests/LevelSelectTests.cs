@@ -59,7 +59,7 @@ public class LevelSelectTests : EngineTest
     {
         for (int i = 1; i <= 3; i++) PlayerPrefs.SetInt("levelUnlocked" + i, 1);
         PlayerPrefs.SetInt("levelStars2", 2);
-        PlayerPrefs.SetInt(PlayerPrefsData.CubesPickup, 7);
+        BlockCurrency.Add(7);
         var g = PlayGamesPlatform.Instance;
         g.Authenticate();
         g.ReportScore(1200, "LEADERBOARD_ID_LEVEL_1");
@@ -87,6 +87,7 @@ public class LevelSelectTests : EngineTest
     {
         Build();
         Assert.DoesNotContain(F<LevelSelected[]>("levelsInScene"), l => l.GetState());
+        Assert.Equal("0", F<Text>("earnedCubes").text);
         Assert.True(F<GameObject[]>("unlockedAnimations")[0].activeSelf);
 
         var cam = F<Animator>("cameraAnimator");
