@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public static class BlockCurrency
 {
-    private const string Key = "Currency";
+    private const string Key = PlayerPrefsData.CubesPickup;
 
     public static int Balance
     {
