@@ -72,7 +72,7 @@ public class ABTest_BiggerLevel : MonoBehaviour
                 // as text for GetTestValue.
                 var jsonTxt = MiniJSON.Json.Serialize(response);
                 Debug.Log("GAMEPLAY: " + jsonTxt);
-                if (jsonTxt != null)
+                if (response != null && response.ContainsKey("parameters"))
                 {
                     var dict = MiniJSON.Json.Deserialize(jsonTxt) as Dictionary<string, object>;
                     var paramjsontxt = string.Empty;
@@ -84,7 +84,6 @@ public class ABTest_BiggerLevel : MonoBehaviour
                             Debug.Log(paramjsontxt);
                         }
                     }
-                    // If no "parameters" key exists, the empty string is passed on.
                     GetTestValue(paramjsontxt);
                 }
                 else

@@ -47,11 +47,11 @@ public class ABTest_LoadBalanceSettings : MonoBehaviour
     {
         Engagement _engagement = new Engagement("logoScreenShowed");
         _engagement.AddParam("decision_logoScreenNumber", 1);
-        // On a response, its "parameters" are passed to BalanceCentral; the settings object is
-        // shown only when serialization yields null.
+        // A response's "parameters" are passed to BalanceCentral; the settings object is shown
+        // when no parameters come back.
         DDNA.Instance.RequestEngagement(_engagement, delegate (Dictionary<string, object> response) {
             var jsonTxt = MiniJSON.Json.Serialize(response);
-            if (jsonTxt != null)
+            if (response != null && response.ContainsKey("parameters"))
             {
                 var dict = MiniJSON.Json.Deserialize(jsonTxt) as Dictionary<string, object>;
                 var paramjsontxt = string.Empty;

@@ -161,9 +161,8 @@ public static class AdMobAdNetwork {
     
     // Rewarded Video.
     public static void FetchRewardedVideo() {
-		// This guard passes when settings exist but the ids were empty, since currentPlatform is
-		// still set then; rewardBasedVideo is null in that case.
-		if (currentPlatform == null) {
+		// With no settings, or with empty ids, Initialize stopped before making the rewarded ad.
+		if (currentPlatform == null || rewardBasedVideo == null) {
 			Log ("Can't fetch rewarded video; initStatus = {0}", initStatus);
 			return;
 		}
@@ -179,7 +178,7 @@ public static class AdMobAdNetwork {
     /// Returns true only when a loaded ad was actually shown.
     /// </summary>
     public static bool ShowRewardedVideo() {
-		if (currentPlatform == null) {
+		if (currentPlatform == null || rewardBasedVideo == null) {
 			Log ("Can't show rewarded video; initStatus = {0}", initStatus);
 			return false;
 		}
@@ -199,11 +198,10 @@ public static class AdMobAdNetwork {
     public static AdMobMediationSource RewardedVideoSource() { return rewardedAdSource; }
 
     /// <summary>
-    /// Unlike the interstitial check, this has no null guard, so it needs a successful Initialize
-    /// first.
+    /// False until a successful Initialize has made the rewarded ad.
     /// </summary>
     public static bool IsRewardedVideoReady() {
-        return rewardBasedVideo.IsLoaded();
+        return rewardBasedVideo != null && rewardBasedVideo.IsLoaded();
     }
 
     // Interstitial.
@@ -217,8 +215,10 @@ public static class AdMobAdNetwork {
 
 		interstitialAdSource = AdMobMediationSource.RequestPending;
 		Log ("Fetching Interstitial Ad");
-		// Each fetch makes a new InterstitialAd and attaches callbacks to it; the handlers read
-		// the static field, so they refer to the newest one.
+		// Each fetch destroys the old InterstitialAd, makes a new one and attaches callbacks to it;
+		// the handlers read the static field, so they refer to the newest one.
+		if (interstitial != null)
+			interstitial.Destroy ();
 		interstitial = new InterstitialAd (currentPlatform.interstitialAdUnitId);
 		SetInterstitialCallbacks (interstitial);
 		AdRequest request = CreateAdRequest (extraInterstitialAdParameters);   // Make a new one each request to allow lets you have fresh extras in each one
@@ -226,7 +226,7 @@ public static class AdMobAdNetwork {
 	}
 
     public static bool ShowInterstitial() {
-		if (currentPlatform == null || !gameUsesInterstitials) {
+		if (currentPlatform == null || !gameUsesInterstitials || interstitial == null) {
 			Log ("Can't show interstitial ad; initStatus = {0}; game uses interstitials = {1}", initStatus, gameUsesInterstitials);
 			return false;
 		}

@@ -13,6 +13,6 @@ public class EnemyStateMachineProxy : ComponentProxy {
 	/// All proxies of this type compare equal, since they carry no values.
 	/// </summary>
 	public override bool Equals(object obj) {
-		return obj.GetType() == typeof(EnemyStateMachineProxy);
+		return obj != null && obj.GetType() == typeof(EnemyStateMachineProxy);
 	}
 }

@@ -181,14 +181,12 @@ public class EnemyWeapon : BaseEnemyWeapon {
 	}
 
 	private void HandlePlayerDamage(Collider o) {
-		// Components are cached from the first collider that has them and reused on later hits.
-		if(!player)
-			player = o.GetComponent<FPSPlayer>();
+		// Components are looked up on the collider of this hit.
+		player = o.GetComponent<FPSPlayer>();
 		if(player)
 			player.ApplyDamage((int)damageResult);
 
-		if(!leanColliderDamage)
-			leanColliderDamage = o.GetComponent<LeanColliderDamage>();
+		leanColliderDamage = o.GetComponent<LeanColliderDamage>();
 
 		if(leanColliderDamage)
 			leanColliderDamage.ApplyDamage(damageResult);

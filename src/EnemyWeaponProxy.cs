@@ -37,7 +37,7 @@ public class EnemyWeaponProxy : ComponentProxy {
 	}
 	
 	public override bool Equals(object obj) {
-		// Expects an EnemyWeaponProxy. Other types fail the cast.
-		return Equals((EnemyWeaponProxy)obj);
+		// Other types, and null, are not equal.
+		return Equals(obj as EnemyWeaponProxy);
 	}
 }

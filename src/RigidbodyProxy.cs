@@ -74,9 +74,8 @@ public class RigidbodyProxy : ComponentProxy
 
 	public override bool Equals(object obj)
 	{
-		// A non-proxy object throws on the cast; null reaches the typed overload and returns
-		// false.
-		return Equals((RigidbodyProxy)obj);
+		// A non-proxy object, like null, reaches the typed overload as null and returns false.
+		return Equals(obj as RigidbodyProxy);
 	}
 
 

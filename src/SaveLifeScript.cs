@@ -62,8 +62,13 @@ public class SaveLifeScript : MonoBehaviour {
 
         if (m_SafeGuard)
         {
+            if (!launchController)
+            {
+                launchController = Locator.Get<LaunchController>();
+            }
+
             // Death-video analytics are counted only when ads still apply.
-            if(!launchController.IAPLife && !launchController.NoAds) {
+            if(launchController && !launchController.IAPLife && !launchController.NoAds) {
                 AnalyticsManager.Instance.IncrementDeathWatches();
                 AnalyticsManager.Instance.SendOffDeathVideos();
             }
@@ -81,11 +86,6 @@ public class SaveLifeScript : MonoBehaviour {
 			if (invulnerabilityShieldDuration > 0) {
 				player.setInvencibilityTimer(invulnerabilityShieldDuration);
 			}
-
-            if (!launchController)
-            {
-                launchController = Locator.Get<LaunchController>();
-            }
 
             if (launchController && !launchController.NoAds && !launchController.IAPLife)
             {

@@ -14,9 +14,10 @@ public class _GoldPickup : MonoBehaviour
 			int gold = PlayerPrefs.GetInt("Currency");
 			PlayerPrefs.SetInt ("Currency", gold + GoldValue);
 
-			// Hiding only the renderer keeps the AudioSource alive so the pickup sound can finish
-			// before the object is destroyed.
+			// Hiding the renderer and turning off the collider keeps the AudioSource alive so the
+			// pickup sound can finish before the object is destroyed, and pays only once.
 			GetComponent<Renderer>().enabled = false;
+			GetComponent<Collider>().enabled = false;
 			
 			DestroyObject(this.gameObject, GoldSound.length);
 		}

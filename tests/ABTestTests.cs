@@ -7,9 +7,12 @@ using Xunit;
 
 public class ABTestTests : EngineTest
 {
+    List<string> exceptions = new List<string>();
+
     public ABTestTests()
     {
         DDNA.Reset();
+        Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message); };
     }
 
     static T Make<T>(string name) where T : Component
@@ -40,11 +43,13 @@ public class ABTestTests : EngineTest
     }
 
     [Theory]
-    [InlineData(true, 5)]
-    [InlineData(false, 3)]
-    public void LoadBalanceSettings_CampaignOverridesInvulnerability(bool campaign, int expected)
+    [InlineData(true, 5, true)]
+    [InlineData(false, 3, true)]
+    [InlineData(true, 3, false)]
+    public void LoadBalanceSettings_CampaignOverridesInvulnerability(bool campaign, int expected, bool reachable)
     {
         if (campaign) Campaign("BALANCE_INVULNERABILITYDURATION", 5);
+        DDNA.Instance.EngageUnreachable = !reachable;
         Level("Level1var1", false);
         Make<BalanceCentral>("BalanceCentral");
         var settings = new GameObject("Settings");
@@ -52,22 +57,25 @@ public class ABTestTests : EngineTest
         Make<ABTest_LoadBalanceSettings>("LoadBalanceSettings");
         EngineHost.Frame();
         Assert.True(DDNA.Instance.HasStarted);
-        Assert.False(settings.activeSelf);
+        Assert.Equal(!reachable, settings.activeSelf);
         SceneManager.LoadScene("Level2");
         Assert.True(BalanceCentral.instance != null);
         Assert.Equal(expected, BalanceCentral.instance.GetInvulnerabilityDuration());
     }
 
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void BiggerLevel_FollowsCampaign(bool campaign)
+    [InlineData(true, true)]
+    [InlineData(false, true)]
+    [InlineData(true, false)]
+    public void BiggerLevel_FollowsCampaign(bool campaign, bool reachable)
     {
         if (campaign) Campaign("GEOMETRY_ISBIGGERLEVEL1", true);
         Level("Level1var1");
+        DDNA.Instance.EngageUnreachable = !reachable;
         var bigger = Make<ABTest_BiggerLevel>("BiggerLevel");
         EngineHost.Frame();
-        Assert.Equal(campaign, bigger.IsBiggerLevel1);
+        Assert.Equal(campaign && reachable, bigger.IsBiggerLevel1);
+        Assert.Empty(exceptions);
     }
 
     [Theory]

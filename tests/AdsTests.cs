@@ -32,6 +32,8 @@ public class AdsTests : EngineTest
         var shared = typeof(AdMobSettings).GetField("instance", Hidden);
         shared.SetValue(null, settings);
         typeof(RewardBasedVideoAd).GetField("instance", Hidden).SetValue(null, null);
+        foreach (string ad in new[] { "rewardBasedVideo", "interstitial" })
+            typeof(AdMobAdNetwork).GetField(ad, Hidden).SetValue(null, null);
         typeof(AdMobAdNetwork).GetMethod("Initialize", Hidden).Invoke(null, null);
         shared.SetValue(null, null);
         AdMobAdNetwork.SetClient(null);
@@ -137,6 +139,17 @@ public class AdsTests : EngineTest
         Assert.Equal(AdInitStatus.Initialized, AdMobAdNetwork.initStatus);
         Init(RuntimePlatform.Android, new AdMobPerPlatformSettings { rewardedAdUnitId = "unit" });
         Assert.Equal(AdInitStatus.NoAppKeyProvided, AdMobAdNetwork.initStatus);
+    }
+
+    [Fact]
+    public void WithoutAppIdNoAdIsFetchedOrShownAndShowAdGoesOn()
+    {
+        Init(RuntimePlatform.Android, new AdMobPerPlatformSettings { rewardedAdUnitId = "unit" });
+        Track();
+        AdMobAdNetwork.FetchRewardedVideo();
+        AdCentral.ShowAd("Ad5Death");
+        Assert.False(AdMobAdNetwork.ShowRewardedVideo());
+        Assert.False((bool)Analytics.Events.Single(e => e.name == "ad_start").data["rewarded"]);
     }
 
     [Fact]

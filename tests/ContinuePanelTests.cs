@@ -16,13 +16,13 @@ public class ContinuePanelTests : EngineTest
     Camera cam;
     List<string> loaded = new List<string>();
 
-    void Build()
+    void Build(bool lateLaunchController = false)
     {
         EngineHost.Platform = RuntimePlatform.Android;
         EngineHost.SetScenes("Level2", "LevelSelect");
         EngineHost.Boot(typeof(AdCentral).Assembly);
         SceneManager.sceneLoaded += (s, m) => loaded.Add(s.name);
-        new GameObject("LC").AddComponent<LaunchController>();
+        if (!lateLaunchController) new GameObject("LC").AddComponent<LaunchController>();
         new GameObject("AB").AddComponent<ABTest_AdCounter>();
         shield = new GameObject("Shield");
         shield.SetActive(false);
@@ -51,13 +51,14 @@ public class ContinuePanelTests : EngineTest
         Assert.False(cam.enabled);
     }
 
-    [Theory, InlineData(3), InlineData(5)]
-    public void ContinueHealsShieldsShowsDeathAdAndResumes(int shieldSeconds)
+    [Theory, InlineData(3, false), InlineData(5, true)]
+    public void ContinueHealsShieldsShowsDeathAdAndResumes(int shieldSeconds, bool lateLaunchController)
     {
         if (shieldSeconds == 5)
             new GameObject("BC").AddComponent<BalanceCentral>().UseNewSettings("{\"BALANCE_INVULNERABILITYDURATION\":5}");
-        Build();
+        Build(lateLaunchController);
         EngineHost.RunFor(0.5f);
+        if (lateLaunchController) new GameObject("LC").AddComponent<LaunchController>();
         panel.SaveLife();
         Assert.Equal(0f, player.hitPoints);
         EngineHost.RunFor(0.6f);

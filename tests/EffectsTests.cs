@@ -32,6 +32,11 @@ public class EffectsTests : EngineTest
 		Assert.True(source.isPlaying);
 		Assert.False(renderer.enabled);
 		Assert.True(pickup);
+		player.transform.position = new Vector3(5, 0, 0);
+		EngineHost.Frame();
+		player.transform.position = new Vector3(0.5f, 0, 0);
+		EngineHost.Frame();
+		Assert.Equal(7, PlayerPrefs.GetInt("Currency"));
 		EngineHost.RunFor(0.5f);
 		Assert.False(pickup);
 		Assert.Equal(7, PlayerPrefs.GetInt("Currency"));

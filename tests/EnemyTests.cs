@@ -141,6 +141,25 @@ public class EnemyTests : EngineTest {
 	}
 
 	[Fact]
+	public void PlayerLayerShotDamagesOnlyTheColliderItHits() {
+		var far = Player(100);
+		var lean = Box("Lean", 20, new Vector3(0, 0, 5));
+		Fields.Set(lean.AddComponent<LeanColliderDamage>(), "player", far);
+		lean.SetActive(true);
+		var weapon = Shooter(lean.transform, Props(5, 0.1f, 1));
+		EngineHost.Frames(2);
+		float hp = far.hitPoints;
+		Assert.True(hp < 100);
+		lean.SetActive(false);
+		var near = Player(5);
+		weapon.GetComponent<Enemy>().target = near.transform;
+		for(int i = 0; i < 60 && near.hitPoints == 100; i++, EngineHost.Frame())
+			weapon.Fire();
+		Assert.True(near.hitPoints < 100);
+		Assert.Equal(hp, far.hitPoints);
+	}
+
+	[Fact]
 	public void ArrowFliesToThePlayerAndDamagesIt() {
 		var arrow = new GameObject("Arrow");
 		arrow.AddComponent<ArrowProjectile>();

@@ -22,6 +22,8 @@ namespace DeltaDNA
         public readonly List<(string name, Dictionary<string, object> parameters)> Collected = new List<(string, Dictionary<string, object>)>();
         // Engage side: campaign parameters per decision point, set by a run.
         public readonly Dictionary<string, Dictionary<string, object>> Campaigns = new Dictionary<string, Dictionary<string, object>>();
+        // Set by a run: engage can't be reached, so each request is answered with an empty response.
+        public bool EngageUnreachable;
 
         public void StartSDK(string envKey, string collectUrl, string engageUrl)
         {
@@ -39,6 +41,11 @@ namespace DeltaDNA
         public void RequestEngagement(Engagement engagement, Action<Dictionary<string, object>> callback)
         {
             if (!HasStarted) return;
+            if (EngageUnreachable)
+            {
+                callback(new Dictionary<string, object>());
+                return;
+            }
             Dictionary<string, object> campaign;
             Campaigns.TryGetValue(engagement.DecisionPoint, out campaign);
             callback(new Dictionary<string, object>

@@ -25,6 +25,16 @@ namespace GoogleMobileAds.Api {
 
         public string MediationAdapterClassName() { return loader.adapterClassName; }
 
+        // Releases the ad: its events no longer reach anyone and it has nothing left to show.
+        public void Destroy() {
+            OnAdLoaded = null;
+            OnAdFailedToLoad = null;
+            OnAdOpening = null;
+            OnAdClosed = null;
+            OnAdLeavingApplication = null;
+            loader.Take();
+        }
+
         public void Show() {
             if (!loader.Take())
                 return;
