@@ -40,7 +40,7 @@ public class AgentSpawner : MonoBehaviour {
 				if (spawnTransform) {
 					Quaternion spawnRotation = Quaternion.AngleAxis (Random.Range (0f, 360f), Vector3.up);
 
-					GameObject agentObject = (GameObject) Instantiate (agentPrefab, spawnTransform.position, spawnRotation);
+					GameObject agentObject = Instantiate (agentPrefab, spawnTransform.position, spawnRotation);
 
 					agentObject.transform.parent = transform;
 

@@ -145,7 +145,7 @@ public class EnemyWeapon : BaseEnemyWeapon {
 	}
 
 	private bool FireArrow(Vector3 to) {
-		var arrowObject = (GameObject)Instantiate(arrow);
+		var arrowObject = Instantiate(arrow);
 		if(!arrowObject)
 			return false;
 

@@ -246,7 +246,7 @@ public class NewLevelSelectManager : MonoBehaviour
             // The light's culling mask follows the count of unlocked levels so far, so layerMasks
             // needs at least five entries (indices 0 to 4), because the count can reach 4. After
             // the loop it matches the total count.
-            sceneLight.cullingMask = (int)layerMasks[levelCounter];
+            sceneLight.cullingMask = layerMasks[levelCounter];
         }
 
         // lastLevel is the highest unlocked level, or 0 if none. It picks which unlock animation
