@@ -38,9 +38,7 @@ public static class AdCentral
 
     //Chooses between incentivized or interstitial video, depending on AdIsIncentivized
     public static void ShowAd (string adPlacement) {
-        bool incentive = false;
-        int adIndex = IndexOfAdPlacement(adPlacement);
-        incentive = AdIsIncentivized [adIndex];
+        bool incentive = AdIsIncentivized [IndexOfAdPlacement(adPlacement)];
 
         // A rewarded placement falls back to an interstitial when no rewarded video is ready, and
         // is then tracked as not rewarded.
@@ -54,8 +52,7 @@ public static class AdCentral
     }
 
     public static int IndexOfAdPlacement(string placementName) {
-        int index = System.Array.IndexOf (AdPlacements, placementName);
-        return index;
+        return System.Array.IndexOf (AdPlacements, placementName);
     }
 
     /// <summary>

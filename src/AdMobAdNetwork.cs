@@ -155,8 +155,7 @@ public static class AdMobAdNetwork {
 		}
 
         // Build and return.
-        AdRequest ret = builder.Build();
-        return ret;
+        return builder.Build();
     }
     
     // Rewarded Video.
@@ -258,9 +257,7 @@ public static class AdMobAdNetwork {
 
     // For some reason the reported Mediation Adapter Class Names aren't the official Google mediation adapters. So I have to work on what they actually report.
     private static AdMobMediationSource DecipherSource(string rawSource) {
-        AdMobMediationSource ret = InternalDecipherSource(rawSource);
-
-        return ret;
+        return InternalDecipherSource(rawSource);
     }
 
     /// <summary>
@@ -357,9 +354,7 @@ public static class AdMobAdNetwork {
     }
 
     private static void OnRewardedAdRewarded(object sender, Reward args) {
-        string type = args.Type;
-        double amount = args.Amount;
-        Log("Should reward user with {0} of {1} from {2}", type, amount, rewardedAdSource);
+        Log("Should reward user with {0} of {1} from {2}", args.Type, args.Amount, rewardedAdSource);
         AlertClient(AdMobAdEvent.RewardUser, args);
     }
 

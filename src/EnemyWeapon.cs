@@ -83,17 +83,15 @@ public class EnemyWeapon : BaseEnemyWeapon {
 		target += new Vector3(inaccuracy.Get(), inaccuracy.Get(), inaccuracy.Get());
 
 		if(arrow) {
-			bool arrowSpawn = FireArrow(target);
 			// If the spawn or linecast fails, there is no sound and no counted shot, but Fire
 			// still restarts the cool-down.
-			if(arrowSpawn == false)
+			if(!FireArrow(target))
 				return;
 			
 			PlayAudio();
 			RemoveAmmo();
 		} else {
-			var hit = RaycastShot(target);
-			if(!hit)
+			if(!RaycastShot(target))
 				return;
 
 			PlayAudio();
