@@ -108,7 +108,7 @@ public class NewLevelSelectManager : MonoBehaviour
 
         // Cycles forward through 1..4: from 4 it wraps to 1, and from 0 (nothing chosen yet) it
         // goes to 1.
-        level = level < 4 ? level += 1 : level = 1;
+        level = level < 4 ? level + 1 : 1;
 
         StartCoroutine("StartNewAnimation");
     }
@@ -119,7 +119,7 @@ public class NewLevelSelectManager : MonoBehaviour
 
         // Cycles backward through 1..4: from 1 it wraps to 4, and from 0 it also goes to 4 because
         // 0 is not greater than 1.
-        level = level > 1 ? level -= 1 : level = 4;
+        level = level > 1 ? level - 1 : 4;
 
         StartCoroutine("StartNewAnimation");
     }
@@ -236,7 +236,7 @@ public class NewLevelSelectManager : MonoBehaviour
 
             // For example, i = 3 reads "levelUnlocked3". A missing key reads as 0, so that level
             // is not unlocked.
-            if ((PlayerPrefs.GetInt(levelUnlockKey)) == 1 || i == 0)
+            if (PlayerPrefs.GetInt(levelUnlockKey) == 1)
             {
                 levelCounter++;
                 lastLevel = i;

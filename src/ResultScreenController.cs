@@ -414,7 +414,7 @@ public class ResultScreenController : MonoBehaviour, IPopup {
     {
         // Only works while the sequence is still running; it jumps straight to the final points
         // and stars.
-        if (doItOnce == true)
+        if (doItOnce)
         {
             doItOnce = false;
             // Stopping all coroutines kills any running counter, so updatingScore must be cleared
@@ -582,7 +582,7 @@ public class ResultScreenController : MonoBehaviour, IPopup {
         goldAnim.SetTrigger("reset");
         overAllScoreObj.GetComponent<Animator>().enabled = false;
         finalScoreUI.SetActive(false);
-        bonusesUI.localPosition = new Vector3(0,0,0);
+        bonusesUI.localPosition = Vector3.zero;
         // Returns the bonuses and the label to fixed local positions.
         finalScoreLabelUI.localPosition =new Vector3(0, 14.47499f, 0);
 
