@@ -316,11 +316,11 @@ public class NewLevelSelectManager : MonoBehaviour
         // Assign the collected ones without transparency
         for (int i = 1; i <= 6; i++)
         {
-            string level = string.Format("levelStars{0}", i);
+            string levelStarsKey = string.Format("levelStars{0}", i);
 
             // A missing key reads as 0. That value, like any value outside 1..3, leaves all of
             // this level's stars semi-transparent.
-            int totalStarsInLevel = PlayerPrefs.GetInt(level);
+            int totalStarsInLevel = PlayerPrefs.GetInt(levelStarsKey);
 
             switch (i)
             {
